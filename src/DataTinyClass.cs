@@ -188,3 +188,29 @@ public struct BaseCustomerInfo
     public float CustomMoveSpeed;//走路速度
 
 }
+
+//埋点配置
+public struct StatisticsData
+{
+    public string KeyName;
+    public string KeyValue;
+    public string keyType;
+}
+
+//生产值配置（按等级位数取参数）
+public struct ProductionMathfNew
+{
+    public int ProductionID;
+    public Dictionary<int, BigInteger> MathfNub;
+}
+
+//屏幕分辨率类型
+public enum ResolutionType
+{
+    Screen_Notscale,
+    Screen_Large,
+    Screen_Small,
+    Screen_Large_Ipad,
+    Screen_Small_Ipad,
+    Screen_Large_IphoneX,
+}

@@ -292,7 +292,7 @@ public class GameController : MonoBehaviour
     public void OpenPriceGiftPanel()
     {
         PriceGiftPanelUI _main = m_Pm.OpenPanel<PriceGiftPanelUI>("PriceGiftPanelUI"
-            , "Prefabs/UI/Prefabs/UI/MainTableUI", OpenPanelType.Open_NotDisable
+            , "Prefabs/UI/PriceGiftPanelUI", OpenPanelType.Open_NotDisable
             , true, null, false);
 
         _main.SetLevelPricePanel();
@@ -304,7 +304,7 @@ public class GameController : MonoBehaviour
     public void OpenOutLinePanel()
     {
         OutLinePanelUI _main = m_Pm.OpenPanel<OutLinePanelUI>("OutLinePanelUI"
-            , "Prefabs/UI/Prefabs/UI/OutLinePanelUI", OpenPanelType.Open_NotDisable
+            , "Prefabs/UI/OutLinePanelUI", OpenPanelType.Open_NotDisable
             , true, null, false);
 
         _main.SetLevelPricePanel();

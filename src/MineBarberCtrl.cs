@@ -179,11 +179,11 @@ public class MineBarberCtrl : MonoBehaviour
 	public void FinishCuntGetExpAndGold()
     {
         table = tableId - 1;
-        int num1 = GameDataUtils.BarberLevel[tableId + _mapId * 4];
-        int num2 = barberLevelCout * tableId + num1 + _mapId * barberLevelCout * 4;
+        int num1 = GameDataUtils.BarberLevel[table + _mapId * 4];
+        int num2 = barberLevelCout * table + num1 + _mapId * barberLevelCout * 4;
         BigInteger barberLevelAdd = GameDataUtils.barberLevelInfoList[num2].value;
 
-        int barberstyle =GameDataUtils.hairStyleLevel[tableId + _mapId * hairStyleLevelCount] + 1;
+        int barberstyle =GameDataUtils.hairStyleLevel[table + _mapId * hairStyleLevelCount] + 1;
         BigInteger addHairStyleCoin = barberstyle;
 
         BigInteger addMoney = GameDataUtils._mapbtnLevelUpInfoList[GameDataUtils.currenMoneyLevelList[_mapId] + _mapId * _listCout].money;
