@@ -11,19 +11,9 @@ namespace Hellmade.Sound
     {
         static int s_NextId;
 
-        public enum AudioType
-        {
-            Music,
-            Sound,
-            UISound,
-        }
-
-        internal Audio(AudioType type, AudioClip clip, float volume, AudioSource source)
+        internal Audio(AudioClip clip, float volume, AudioSource source)
         {
             AudioID = s_NextId++;
-            Type = type;
-            Clip = clip;
-            Volume = volume;
             AudioSource = source;
             source.clip = clip;
             source.volume = volume;
@@ -31,9 +21,6 @@ namespace Hellmade.Sound
         }
 
         public int AudioID { get; private set; }
-        public AudioType Type { get; private set; }
-        public AudioClip Clip { get; private set; }
-        public float Volume { get; private set; }
         public AudioSource AudioSource { get; private set; }
 
         public bool Loop
@@ -51,9 +38,8 @@ namespace Hellmade.Sound
         public static float GlobalVolume { get; set; } = 1f;
         public static float GlobalMusicVolume { get; set; } = 1f;
         public static float GlobalSoundsVolume { get; set; } = 1f;
-        public static float GlobalUISoundsVolume { get; set; } = 1f;
 
-        static int Play(Audio.AudioType type, AudioClip clip, float volume)
+        static int Play(AudioClip clip, float volume)
         {
             if (s_Host == null)
             {
@@ -61,24 +47,24 @@ namespace Hellmade.Sound
                 s_Host.hideFlags = HideFlags.HideAndDontSave;
                 Object.DontDestroyOnLoad(s_Host);
             }
-            Audio audio = new Audio(type, clip, volume, s_Host.AddComponent<AudioSource>());
+            Audio audio = new Audio(clip, volume, s_Host.AddComponent<AudioSource>());
             s_Audio[audio.AudioID] = audio;
             return audio.AudioID;
         }
 
         public static int PlayMusic(AudioClip clip, float volume)
         {
-            return Play(Audio.AudioType.Music, clip, volume);
+            return Play(clip, volume);
         }
 
         public static int PlaySound(AudioClip clip, float volume)
         {
-            return Play(Audio.AudioType.Sound, clip, volume);
+            return Play(clip, volume);
         }
 
         public static int PlayUISound(AudioClip clip, float volume)
         {
-            return Play(Audio.AudioType.UISound, clip, volume);
+            return Play(clip, volume);
         }
 
         public static Audio GetAudio(int audioID)

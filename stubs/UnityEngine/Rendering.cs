@@ -24,11 +24,8 @@ namespace UnityEngine
     {
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader == null ? string.Empty : shader.name;
         }
-
-        public Shader shader { get; set; }
     }
 
     public class Renderer : Component
@@ -166,11 +163,6 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 

@@ -35,16 +35,6 @@ namespace UnityEngine
             get { return m_Parent == null ? this : m_Parent.root; }
         }
 
-        public int childCount
-        {
-            get { return m_Children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return m_Children[index];
-        }
-
         public void SetParent(Transform parent)
         {
             SetParent(parent, true);
@@ -90,11 +80,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)
