@@ -73,6 +73,7 @@ public class MapGroupItem : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             MineBarberCtrl t = transform.Find("table/table" + (i + 1).ToString()).GetComponent<MineBarberCtrl>();
+            t.SetMapId(_mapId);
             t.Init();
             mineBarberCtrlList.Add(t);
             LevelUpBtnList.Add(mineBarberCtrlList[i].transform.Find("levelUp").GetComponent<Button>());
@@ -81,7 +82,6 @@ public class MapGroupItem : MonoBehaviour
             _tableleelUpTextList.Add(LevelUpBtnList[i].transform.Find("levelUpTex"));
             _tableleelUpLockList.Add(LevelUpBtnList[i].transform.Find("lock"));
             _UnlockTipTextList.Add(LevelUpBtnList[i].transform.Find("tips").GetComponent<Text>());
-            mineBarberCtrlList[i].SetMapId(_mapId);
         }
         //点击加速1号理发台
         ClickAddSpeedList[0].onClick.AddListener(delegate ()

@@ -25,7 +25,6 @@ public class MapRoot : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        initMapRoot();
         SetMapIdButton();
         LoadSprite();
 
