@@ -41,6 +41,17 @@ public static class Game
     // Starts the program again (keeping the data folder) and runs until the game scene is up.
     public static void Start()
     {
+        Boot();
+        for (int i = 0; i < 600 && GameController._instance == null; i++)
+        {
+            EngineHost.RunFrame();
+        }
+        EngineHost.RunFrame();
+    }
+
+    // Starts the program again at its loading scene.
+    public static void Boot()
+    {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         EngineHost.Reset();
         // A new process starts with empty static lists.
@@ -49,11 +60,6 @@ public static class Game
         Exceptions.Clear();
         Logs.Clear();
         EngineHost.LoadScene(0);
-        for (int i = 0; i < 600 && GameController._instance == null; i++)
-        {
-            EngineHost.RunFrame();
-        }
-        EngineHost.RunFrame();
     }
 
     public static void NewGame()

@@ -1,3 +1,4 @@
+// Job 1: the loading scene counts to 100 %, the SDK object loads the data and the shop opens.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,16 +9,16 @@ public class StartTests
     public void LoadingRisesToHundredAndOpensTheMainPanel()
     {
         Game.NewPlayer();
-        EngineHost.Reset();
-        Scenes.Register();
-        EngineHost.LoadScene(0);
-        EngineHost.RunSeconds(0.5f);
+        Game.Boot();
+        Game.Run(0.5f);
         Assert.InRange(Game.Get<Slider>("Loading/Slider").value, 0.1f, 0.9f);
-        EngineHost.RunSeconds(2f);
+        Assert.Equal((int)(Game.Get<Slider>("Loading/Slider").value * 100 + 0.5f) + "%", Game.Text("Loading/Slider/Persent"));
+        Game.Run(2f);
         Assert.Null(EngineHost.Find("Loading"));
+        Assert.Equal(320, GameDataUtils.barberLevelInfoList.Count);
+        Assert.True(Game.Active(Game.Main));
         Assert.Equal("1", Game.Text(Game.Main + "/top/level"));
         Assert.Equal("$0", Game.Text(Game.Main + "/top/money"));
-        Assert.True(GameDataUtils.barberLevelInfoList.Count == 320);
         Game.NoExceptions();
     }
 }
