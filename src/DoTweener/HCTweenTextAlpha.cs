@@ -18,12 +18,8 @@ namespace DoTweener
         public void PlayForward()
         {
             Text text = GetComponent<Text>();
-            float alpha = from;
-            DOTween.To(() => alpha, x =>
-            {
-                alpha = x;
-                text.color = new Color(text.color.r, text.color.g, text.color.b, x);
-            }, to, duration).OnComplete(() =>
+            text.color = new Color(text.color.r, text.color.g, text.color.b, from);
+            DOTween.To(() => text.color.a, x => text.color = new Color(text.color.r, text.color.g, text.color.b, x), to, duration).OnComplete(() =>
             {
                 if (OnComplete != null)
                 {
