@@ -441,6 +441,7 @@ public class GameController : MonoBehaviour
         if (bMoney == "0")
         {
             reslutA = 0;
+            endUnit = float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB) ? aMoney.Substring(aMoney.Length - 1, 1) : aMoney.Substring(aMoney.Length - 2, 2);
         }
         else if (float.TryParse(bMoney.Substring(0, bMoney.Length - 1), out reslutA))
         {

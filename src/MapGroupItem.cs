@@ -150,6 +150,7 @@ public class MapGroupItem : MonoBehaviour
         GameController._instance.AddEventTrigger(BookDesk, EventTriggerType.PointerDown, ClickBookSpeedUp);
 
         GameDataUtils.mapIsUnLock[0] = true;
+        GameDataUtils.tableIsUnLock[0] = true;
     }
 
     void Start()

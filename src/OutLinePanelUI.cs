@@ -56,7 +56,7 @@ public class OutLinePanelUI : BaseView
         {
             return 0;
         }
-        if (tableId != 0 && !GameDataUtils.tableIsUnLock[tableId])
+        if (tableId != 0 && !GameDataUtils.tableIsUnLock[tableId + _mapId * 4])
         {
             return 0;
         }

@@ -25,13 +25,19 @@ public class JobTests
     {
         Game.NewGame();
         bool timerShown = false;
+        string firstMoney = null;
         for (int frame = 0; frame < 60 * 13; frame++)
         {
             EngineHost.RunFrame();
             timerShown |= Game.Active(Table1 + "/tableRoot/Barber1/bar");
+            if (GameDataUtils.CurrentMoney == 15000)
+            {
+                firstMoney = Game.Text(Game.Main + "/top/money");
+            }
         }
         // Two cuts of barber value 10 x hairstyle 1 + profit 5: the first customer left the only seat.
         Assert.True(timerShown);
+        Assert.Equal("$15.0K", firstMoney);
         Assert.Equal(30000, (int)GameDataUtils.CurrentMoney);
         Assert.Equal(GameDataUtils.CurrentMoney, GameDataUtils.CurrentExperence);
         Assert.Equal("+15K", Game.Text(Table1 + "/tableRoot/Barber1/priceTex"));
@@ -107,9 +113,7 @@ public class JobTests
         Game.NewGame();
         GameDataUtils.CurrentMoney = 1000000;
         Game.Run(1f);
-        // The first tap unlocks the first table, free of charge; the next opens its panel.
-        Assert.True(Game.Click(Table1 + "/levelUp"));
-        Assert.Null(EngineHost.Find(Upgrade));
+        // The first table is unlocked from the start: the first tap opens its panel.
         Assert.True(Game.Click(Table1 + "/levelUp"));
         Assert.Equal("Barber 1-1", Game.Text(Upgrade + "/title"));
         Assert.Equal("1/4", Game.Text(Upgrade + "/item1/level"));
@@ -254,13 +258,16 @@ public class JobTests
         Assert.Null(EngineHost.Find(Offline));
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         PlayerPrefs.SetString("GatherImdex", (now - 600).ToString());
+        GameDataUtils.tableIsUnLock[1] = true;
+        GameDataUtils.mapIsUnLock[1] = true;
         EngineHost.SendFocus(true);
         Assert.True(Game.Active(Offline));
         Assert.InRange(GameDataUtils.timeD_value, 600, 605);
-        // The first table earns 15 a cut, paid once per 72 s away.
+        // Map 0's two tables and map 1's first earn 15K, 25K and 100K a cut, paid once per 72 s
+        // away; map 1's locked second table earns nothing.
         BigInteger before = GameDataUtils.CurrentMoney;
         Assert.True(Game.Click(Offline + "/ClaimBtn"));
-        Assert.Equal(before + 125000, GameDataUtils.CurrentMoney);
+        Assert.Equal(before + 140000 * 600 / 72, GameDataUtils.CurrentMoney);
         Assert.False(Game.Active(Offline));
         Assert.Equal("MainTableUI", WindowSwitch.instance.CurPanel.name);
         Game.NoExceptions();

@@ -31,7 +31,7 @@ public class SaveTests
         Assert.Equal(BigInteger.Parse("123456789012345"), GameDataUtils.CurrentMoney);
         Assert.Equal(77, (int)GameDataUtils.CurrentExperence);
         Assert.Equal(6, GameDataUtils.LevelNum);
-        Assert.Equal(new[] { false, true, false, false, true }, GameDataUtils.tableIsUnLock.GetRange(0, 5));
+        Assert.Equal(new[] { true, true, false, false, true }, GameDataUtils.tableIsUnLock.GetRange(0, 5));
         Assert.Equal(new[] { true, true, false, false }, GameDataUtils.mapIsUnLock);
         Assert.Equal(2, GameDataUtils.seatLevel[1]);
         Assert.Equal(7, GameDataUtils.BarberLevel[5]);

@@ -52,7 +52,6 @@ public class ShopTests
         Game.NewGame();
         GameDataUtils.CurrentMoney = 1000000;
         Game.Run(1f);
-        GameDataUtils.tableIsUnLock[0] = true;
         Assert.True(Game.Click(Game.Map0 + "/table/table1/levelUp"));
         // Money dropped after the last refresh: the lit buttons charge nothing and turn grey.
         GameDataUtils.CurrentMoney = 40000;
