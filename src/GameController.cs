@@ -445,13 +445,13 @@ public class GameController : MonoBehaviour
         }
         else if (float.TryParse(bMoney.Substring(0, bMoney.Length - 1), out reslutA))
         {
-            endUnit = aMoney.Substring(aMoney.Length - 1, 1);
+            endUnit = float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB) ? aMoney.Substring(aMoney.Length - 1, 1) : aMoney.Substring(aMoney.Length - 2, 2);
         }
         else
         {
 
             reslutA = float.Parse(bMoney.Substring(0, bMoney.Length - 2));
-            endUnit = aMoney.Substring(aMoney.Length - 2, 2);
+            endUnit = float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB) ? aMoney.Substring(aMoney.Length - 1, 1) : aMoney.Substring(aMoney.Length - 2, 2);
         }
         if (!float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB)){
             reslutB = float.Parse(aMoney.Substring(0, aMoney.Length - 2));

@@ -43,6 +43,14 @@ public class JobTests
         Assert.Equal("+15K", Game.Text(Table1 + "/tableRoot/Barber1/priceTex"));
         Assert.Equal("sit", Game.Get<SpriteRenderer>(Table1 + "/tableRoot/tab1/Image").sprite.name);
         Assert.True(Queue() >= 1);
+        // A cut and a purchase that cross between T and aa show the new amount's unit.
+        GameDataUtils.CurrentMoney = BigInteger.Pow(10, 15) - 15000;
+        Game.Run(8f);
+        Assert.Equal("$1.0aa", Game.Text(Game.Main + "/top/money"));
+        GameDataUtils.CurrentMoney = BigInteger.Pow(10, 15) + 50000;
+        Assert.True(Game.Click(Buttons + "profit"));
+        Game.Run(1f);
+        Assert.Equal("$1000.0T", Game.Text(Game.Main + "/top/money"));
         Game.NoExceptions();
     }
 
