@@ -441,21 +441,19 @@ public class GameController : MonoBehaviour
         if (bMoney == "0")
         {
             reslutA = 0;
-            endUnit = float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB) ? aMoney.Substring(aMoney.Length - 1, 1) : aMoney.Substring(aMoney.Length - 2, 2);
         }
-        else if (float.TryParse(bMoney.Substring(0, bMoney.Length - 1), out reslutA))
-        {
-            endUnit = float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB) ? aMoney.Substring(aMoney.Length - 1, 1) : aMoney.Substring(aMoney.Length - 2, 2);
-        }
-        else
+        else if (!float.TryParse(bMoney.Substring(0, bMoney.Length - 1), out reslutA))
         {
 
             reslutA = float.Parse(bMoney.Substring(0, bMoney.Length - 2));
-            endUnit = float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB) ? aMoney.Substring(aMoney.Length - 1, 1) : aMoney.Substring(aMoney.Length - 2, 2);
         }
         if (!float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB)){
             reslutB = float.Parse(aMoney.Substring(0, aMoney.Length - 2));
-
+            endUnit = aMoney.Substring(aMoney.Length - 2, 2);
+        }
+        else
+        {
+            endUnit = aMoney.Substring(aMoney.Length - 1, 1);
         }
         DOTween.To(() => reslutA, x => reslutA = x, reslutB, 0.8f).OnUpdate(() =>
         {
