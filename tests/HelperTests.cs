@@ -154,6 +154,17 @@ public class HelperTests
         view.OnAnimEnd();
         PanelManager.instance.CloseCurrentPanelWithAnim();
         Assert.False(Game.Active(Game.Main));
+        // With nothing current, and for a panel without a view, the animated close ends at once.
+        Assert.Null(WindowSwitch.instance.CurPanel);
+        PanelManager.instance.CloseCurrentPanelWithAnim();
+        GameObject plain = new GameObject("t14_plain");
+        plain.transform.SetParent(PanelManager.instance.UITransform, false);
+        Assert.Null(PanelManager.instance.OpenPanel<BaseView>("t14_plain", ""));
+        PanelManager.instance.CloseCurrentPanelWithAnim();
+        Assert.False(plain.activeSelf);
+        GameController._instance.OpenMainTableUI();
+        PanelManager.instance.CloseCurrentPanelWithAnim();
+        Assert.False(Game.Active(Game.Main));
         Game.NoExceptions();
     }
 

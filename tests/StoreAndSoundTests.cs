@@ -49,6 +49,8 @@ public class StoreAndSoundTests
     public void SoundsPlayByNameMusicLoopsAndVolumesAreSwitchedAndKept()
     {
         Game.NewGame();
+        // Before any volume is saved, sound is on, as it plays.
+        Assert.True(MSoundManager.isAllVolumeOn());
         AudioClip hit = new AudioClip { name = "t16_hit" };
         AudioClip tap = new AudioClip { name = "t16_tap" };
         AudioClip bgm = new AudioClip { name = "t16_bgm" };

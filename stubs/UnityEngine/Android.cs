@@ -7,7 +7,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         protected readonly string m_ClassName;
 
@@ -39,6 +39,11 @@ namespace UnityEngine
         public T Get<T>(string fieldName)
         {
             return Answer<T>("Get", fieldName, null);
+        }
+
+        // No native reference is held here, so there is nothing to release.
+        public void Dispose()
+        {
         }
     }
 

@@ -194,10 +194,10 @@ namespace UnityEngine
             Save();
         }
 
-        public static float GetFloat(string key)
+        public static float GetFloat(string key, float defaultValue = 0f)
         {
             float value;
-            return Prefs.floats.TryGetValue(key, out value) ? value : 0f;
+            return Prefs.floats.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetFloat(string key, float value)

@@ -71,10 +71,11 @@ namespace CommonWorkFlow.SDKManager
         {
             // A fresh native lookup is made on every call: the current activity is passed to
             // static "aa" of com.f.a.b.c.abc, and Funcname is then called on the returned object.
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaClass jclassrel = new AndroidJavaClass("com.f.a.b.c.abc");
-            AndroidJavaObject sdkRel = jclassrel.CallStatic<AndroidJavaObject>("aa", new object[] { jo });
+            // The four references are released when the call returns.
+            using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaClass jclassrel = new AndroidJavaClass("com.f.a.b.c.abc");
+            using AndroidJavaObject sdkRel = jclassrel.CallStatic<AndroidJavaObject>("aa", new object[] { jo });
             sdkRel.Call(Funcname, args);
         }
 

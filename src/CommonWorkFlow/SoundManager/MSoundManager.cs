@@ -30,7 +30,7 @@ namespace CommonWorkFlow.SoundManager
             {
                 SoundDemoAudioData _cSoundDemoAudioData = new SoundDemoAudioData();
                 _cSoundDemoAudioData.audioclip = _ls[i];
-                soundDemoAudioDatas.Add(_ls[i].name, _cSoundDemoAudioData);
+                soundDemoAudioDatas[_ls[i].name] = _cSoundDemoAudioData;
             }
         }
        
@@ -114,7 +114,7 @@ namespace CommonWorkFlow.SoundManager
         
         public static bool isAllVolumeOn()
         {
-            return PlayerPrefs.GetFloat("GlobalVolume") == 1 ? true : false;
+            return PlayerPrefs.GetFloat("GlobalVolume", 1) == 1 ? true : false;
         }
     }
 }

@@ -410,8 +410,9 @@ namespace CommonWorkFlow.UIBase
         }
 
         /// <summary>
-        /// Set when an animated close starts and cleared only by the view's OnAnimEnd callback;
-        /// until that callback runs, further animated closes are ignored.
+        /// Set when an animated close of the current panel starts and cleared by the view's
+        /// OnAnimEnd callback, or at once for a panel without a view; until then, further
+        /// animated closes are ignored.
         /// </summary>
         bool isOpenPanelOnce = false;
         /// <summary>
@@ -419,7 +420,7 @@ namespace CommonWorkFlow.UIBase
         /// </summary>
         public void CloseWindowAnim()
         {
-            if (!isOpenPanelOnce)
+            if (!isOpenPanelOnce && curPanel != null)
             {
                 isOpenPanelOnce = true;
                 CloseCurrentWindow(true);
@@ -437,11 +438,18 @@ namespace CommonWorkFlow.UIBase
                 if (isAnim)
                 {
                     // Only the reset of isOpenPanelOnce is attached here; the hide below is the
-                    // same as a plain close.
-                    curPanel.t.OnAnimEnd = () =>
+                    // same as a plain close. A panel without a view has no animation to wait for.
+                    if (curPanel.t != null)
+                    {
+                        curPanel.t.OnAnimEnd = () =>
+                        {
+                            isOpenPanelOnce = false;
+                        };
+                    }
+                    else
                     {
                         isOpenPanelOnce = false;
-                    };
+                    }
                 }
 
                 // The current panel is always hidden first; a panel not marked isDestory stays in
