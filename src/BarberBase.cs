@@ -432,6 +432,7 @@ public class BarberBase : MonoBehaviour
     public void AddSpeed(float anSpeed, float moveSpeed, float duringTime)
     {
         animator.speed = anSpeed ;
+        tempAnSpeed = anSpeed;
         tempStepTimeSpeed = 0.3f;
         tempMoveSpeed = moveSpeed;
 

@@ -97,7 +97,7 @@ public class CustomBase : MonoBehaviour
 
     public void BuildClient()
     {
-        int sexIndex = UnityEngine.Random.Range(0, 2);
+        int sexIndex = UnityEngine.Random.Range(0, 3);
         if (sexIndex == 0)
         {
             ManClientChangeColor();
@@ -308,7 +308,7 @@ public class CustomBase : MonoBehaviour
         BuildClient();
         this.isCanCut = false;
         this.isLeave = false;
-        originalSpeed = speed / 100;
+        originalSpeed = speed;
         moveSpeed = speed;
         _selfRect.anchoredPosition = _beginPos;
         Walk(targetPos);

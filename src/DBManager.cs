@@ -7,6 +7,7 @@ using System.IO;
 using System;
 using DG.Tweening;
 using System.Linq;
+using System.Globalization;
 
 public class DBManager : MonoBehaviour
 {
@@ -222,11 +223,11 @@ public class DBManager : MonoBehaviour
         {
             JsonObject jobj = jarr[i] as JsonObject;
             MapBtnLevelUpInfo btnInfo = new MapBtnLevelUpInfo();
-            btnInfo.guest = float.Parse(jobj.GetString("guest"));
+            btnInfo.guest = float.Parse(jobj.GetString("guest"), CultureInfo.InvariantCulture);
             btnInfo.guestLvUpCost = BigInteger.Parse(jobj.GetString("gcost"));
-            btnInfo.custemerBarberMoveSpeed = float.Parse(jobj.GetString("speed1"));
-            btnInfo.cutSpeed = float.Parse(jobj.GetString("speed2"));
-            btnInfo.barberAnimationSpeed = float.Parse(jobj.GetString("speed3"));
+            btnInfo.custemerBarberMoveSpeed = float.Parse(jobj.GetString("speed1"), CultureInfo.InvariantCulture);
+            btnInfo.cutSpeed = float.Parse(jobj.GetString("speed2"), CultureInfo.InvariantCulture);
+            btnInfo.barberAnimationSpeed = float.Parse(jobj.GetString("speed3"), CultureInfo.InvariantCulture);
             btnInfo.cutSpeedLvCost = BigInteger.Parse(jobj.GetString("scost"));
             btnInfo.money = BigInteger.Parse(jobj.GetString("money"));
             btnInfo.moneyLvUpCost = BigInteger.Parse(jobj.GetString("mcost"));
@@ -370,6 +371,10 @@ public class DBManager : MonoBehaviour
             if (decorate == "0")
             {
                 tempLevelInfor.decorateColorStr = Color.white;
+            }
+            else
+            {
+                tempLevelInfor.decorateColorStr = HexColor.HexToColor(decorate + "ff");
             }
 
             GameDataUtils.SkinClothesColorInfoList.Add(tempLevelInfor);

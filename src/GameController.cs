@@ -3,6 +3,7 @@ using CommonWorkFlow.UIBase;
 using GameAnalyticsSDK;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -212,7 +213,8 @@ public class GameController : MonoBehaviour
     public string NumToHMS(int time)
     {
         tempTimeSpan = TimeSpan.FromSeconds(time);
-        return string.Format("{0}:{1}:{2}", tempTimeSpan.Hours < 10 ? "0" + tempTimeSpan.Hours : tempTimeSpan.Hours + ""
+        int HIndex = (tempTimeSpan.Hours + tempTimeSpan.Days * 24);
+        return string.Format("{0}:{1}:{2}", HIndex < 10 ? "0" + HIndex : HIndex + ""
                                            , tempTimeSpan.Minutes < 10 ? "0" + tempTimeSpan.Minutes : tempTimeSpan.Minutes + ""
                                            , tempTimeSpan.Seconds < 10 ? "0" + tempTimeSpan.Seconds : tempTimeSpan.Seconds + "");
     }
@@ -410,9 +412,9 @@ public class GameController : MonoBehaviour
 
         
         reslutA = 0;
-        if (!float.TryParse(bMoney.Substring(0, bMoney.Length - 1), out reslutB))
+        if (!float.TryParse(bMoney.Substring(0, bMoney.Length - 1), NumberStyles.Float, CultureInfo.InvariantCulture, out reslutB))
         {
-            reslutB = float.Parse(bMoney.Substring(0, bMoney.Length - 2));
+            reslutB = float.Parse(bMoney.Substring(0, bMoney.Length - 2), CultureInfo.InvariantCulture);
             endUnit = bMoney.Substring(bMoney.Length - 2, 2);
         }
         else
@@ -442,13 +444,13 @@ public class GameController : MonoBehaviour
         {
             reslutA = 0;
         }
-        else if (!float.TryParse(bMoney.Substring(0, bMoney.Length - 1), out reslutA))
+        else if (!float.TryParse(bMoney.Substring(0, bMoney.Length - 1), NumberStyles.Float, CultureInfo.InvariantCulture, out reslutA))
         {
 
-            reslutA = float.Parse(bMoney.Substring(0, bMoney.Length - 2));
+            reslutA = float.Parse(bMoney.Substring(0, bMoney.Length - 2), CultureInfo.InvariantCulture);
         }
-        if (!float.TryParse(aMoney.Substring(0, aMoney.Length - 1), out reslutB)){
-            reslutB = float.Parse(aMoney.Substring(0, aMoney.Length - 2));
+        if (!float.TryParse(aMoney.Substring(0, aMoney.Length - 1), NumberStyles.Float, CultureInfo.InvariantCulture, out reslutB)){
+            reslutB = float.Parse(aMoney.Substring(0, aMoney.Length - 2), CultureInfo.InvariantCulture);
             endUnit = aMoney.Substring(aMoney.Length - 2, 2);
         }
         else

@@ -156,11 +156,11 @@ public class GameDataUtils
             }
             else if (_Bigger.Equals(10))
             {
-                nub1 = m_ProductionMathfNew[productionID].MathfNub[_Bigger * 10000];
+                nub1 = m_ProductionMathfNew[productionID].MathfNub[10000];
             }
             else if (_Bigger.Equals(20))
             {
-                nub1 = m_ProductionMathfNew[productionID].MathfNub[_Bigger * 20000];
+                nub1 = m_ProductionMathfNew[productionID].MathfNub[20000];
             }
             else if (_Bigger > 10)
             {

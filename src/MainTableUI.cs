@@ -167,7 +167,7 @@ public class MainTableUI : BaseView
     {
         int levelInt = GameDataUtils.currenGuestLevelList[_mapId];
         BigInteger NeedMoney = GameDataUtils._mapbtnLevelUpInfoList[GameDataUtils.currenGuestLevelList[_mapId] + _mapId * _listCout].guestLvUpCost;
-        if (levelInt > _listCout-1)
+        if (levelInt > _listCout-1 || GameDataUtils.CurrentMoney < NeedMoney)
             return;
         ceObj.beforeMoney = GameDataUtils.CurrentMoney;
         GameDataUtils.currenGuestLevelList[_mapId]++;
@@ -219,7 +219,7 @@ public class MainTableUI : BaseView
     {
         int levelInt = GameDataUtils.currenCustomCutHairSpeedLevelList[_mapId];
         BigInteger NeedMoney = GameDataUtils._mapbtnLevelUpInfoList[GameDataUtils.currenCustomCutHairSpeedLevelList[_mapId] + _mapId * _listCout].cutSpeedLvCost;
-        if (levelInt > _listCout - 1)
+        if (levelInt > _listCout - 1 || GameDataUtils.CurrentMoney < NeedMoney)
             return;
         ceObj.beforeMoney = GameDataUtils.CurrentMoney;
         GameDataUtils.CurrentMoney -= NeedMoney;
@@ -260,7 +260,7 @@ public class MainTableUI : BaseView
     {
         int levelInt = GameDataUtils.currenMoneyLevelList[_mapId];
         BigInteger NeedMoney = GameDataUtils._mapbtnLevelUpInfoList[GameDataUtils.currenMoneyLevelList[_mapId] + _mapId * _listCout].moneyLvUpCost;
-        if (levelInt > _listCout - 1)
+        if (levelInt > _listCout - 1 || GameDataUtils.CurrentMoney < NeedMoney)
             return;
         ceObj.beforeMoney = GameDataUtils.CurrentMoney;
         GameDataUtils.CurrentMoney -= NeedMoney;

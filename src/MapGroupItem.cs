@@ -218,13 +218,18 @@ public class MapGroupItem : MonoBehaviour
     //点击解锁
     public void ClickUnlockMap()
     {
+        //钱不够（按钮刷新前钱已减少）
+        if (GameDataUtils.CurrentMoney < GameDataUtils.MapUnLockInfoList[_mapId].UnLockCost)
+        {
+            return;
+        }
         SetgameObjSetActive(LockMapRoot.gameObject, false);
         GameDataUtils.mapIsUnLock[_mapId] = true;
         GameDataUtils.tableIsUnLock[ 4* _mapId] = true;
         GameController._instance.mLogicScheduler.UnSchedule("CheckUnLockButton" + _mapId);
         this.ceEobj.beforeMoney = GameDataUtils.CurrentMoney;
-        GameDataUtils.CurrentMoney -= GameDataUtils.barberLevelUnLockInfoList[_mapId*4].UnLockCost;
-        Debug.LogError(GameDataUtils.barberLevelUnLockInfoList[_mapId * 4].UnLockCost);
+        GameDataUtils.CurrentMoney -= GameDataUtils.MapUnLockInfoList[_mapId].UnLockCost;
+        Debug.LogError(GameDataUtils.MapUnLockInfoList[_mapId].UnLockCost);
         this.ceEobj.afterMoney = GameDataUtils.CurrentMoney;
         CommonWorkFlow.CommonFlowEventMonitor._ins.DispatchDBEvent("SetMainTableUIMoney", this.ceEobj);
     }
@@ -236,7 +241,7 @@ public class MapGroupItem : MonoBehaviour
         {
             GameController._instance.OpenUgradePanel(tableid, MapId);
         }
-        else
+        else if (GameDataUtils.CurrentMoney >= GameDataUtils.barberLevelUnLockInfoList[tableid + MapId * 4].UnLockCost)
         {
             GameDataUtils.tableIsUnLock[tableid + MapId * 4] = true;
             LevelUpCanUpgrad(tableid);
@@ -370,6 +375,8 @@ public class MapGroupItem : MonoBehaviour
                 int seatLevel = GameDataUtils.seatLevel[i + _mapId*4];
                 int seatIndex = seatNum * i + seatLevel + _mapId * seatNum * 4;
                 BigInteger seatCost = GameDataUtils.seatLevelInfoList[seatIndex].lvUpCost;
+                //每张桌子重新判断
+                isCanGreyBtn[0] = isCanGreyBtn[1] = isCanGreyBtn[2] = false;
                 //三个等级中有一个钱足够
                 if (GameDataUtils.CurrentMoney >= barLevelCost
                     || GameDataUtils.CurrentMoney >= seatCost
@@ -410,9 +417,13 @@ public class MapGroupItem : MonoBehaviour
                     {
                         //按钮设置为灰色
                         LevelUpCanUpgradTurnGrey(i);
-                        SetgameObjSetActive(_UnlockTipTextList[i].gameObject, true);
-                        SetgameObjSetActive(_tableleelUpTextList[i].gameObject, false);
-                        _UnlockTipTextList[i].text = "Max";
+                        //三个等级都已满级
+                        if (barLevel >= barberLevelCout-1 && HairStyleLevel >= hairStyleLevelCount-1 && seatLevel >= seatNum-1)
+                        {
+                            SetgameObjSetActive(_UnlockTipTextList[i].gameObject, true);
+                            SetgameObjSetActive(_tableleelUpTextList[i].gameObject, false);
+                            _UnlockTipTextList[i].text = "Max";
+                        }
                     }
                 }
                 else

@@ -88,7 +88,10 @@ public class OutLinePanelUI : BaseView
     // 双倍收集
     public void CollectDouble()
     {
+        ceObj.beforeMoney = GameDataUtils.CurrentMoney;
         GameDataUtils.CurrentMoney += AddPriceNum * 2;
+        ceObj.afterMoney = GameDataUtils.CurrentMoney;
+        CommonFlowEventMonitor._ins.DispatchDBEvent("SetMainTableUIMoney", ceObj);
         PanelManager.instance.CloseCurrentPanel();
     }
 }

@@ -54,7 +54,10 @@ public class PriceGiftPanelUI : BaseView
     // 双倍收集
     public void CollectDouble()
     {
+        ceObj.beforeMoney = GameDataUtils.CurrentMoney;
         GameDataUtils.CurrentMoney += AddPriceNum * 2;
+        ceObj.afterMoney = GameDataUtils.CurrentMoney;
+        CommonFlowEventMonitor._ins.DispatchDBEvent("SetMainTableUIMoney", ceObj);
         PanelManager.instance.CloseCurrentPanel();
     }
 }

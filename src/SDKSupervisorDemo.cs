@@ -12,6 +12,7 @@ using CommonWorkFlow.SDKManager;
 using SimpleJson;
 using CommonWorkFlow;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// 展示SDKSupervisor的管理功能
@@ -331,7 +332,7 @@ public class SDKSupervisorDemo : SDKSupervisor
     public void FBDataPurchase(float price, int state)
     {
         // The payloads for native "hh" are JSON text built by string concatenation.
-        _androidSDKMsgHandler.DeployFunc("hh", "{\"type\":\"purchase\",\"price\":" + price + ",\"status\":" + state + "}");
+        _androidSDKMsgHandler.DeployFunc("hh", "{\"type\":\"purchase\",\"price\":" + price.ToString(CultureInfo.InvariantCulture) + ",\"status\":" + state + "}");
     }
     public void FBDataLevel(int level)
     {

@@ -238,12 +238,16 @@ public class JobTests
 
         GameDataUtils.LevelNum = 5;
         GameDataUtils.CurrentMoney = 20000000;
+        // The map's own price is charged, not its first table's.
+        MapUnlockInfo map = GameDataUtils.MapUnLockInfoList[1];
+        map.UnLockCost = 10000000;
+        GameDataUtils.MapUnLockInfoList[1] = map;
         Game.Run(1f);
         Assert.Equal("unlock", Game.Text(lockMap + "/Button/levelUnLock"));
         Assert.True(Game.Click(lockMap + "/Button"));
         Assert.False(Game.Active(lockMap));
         Assert.True(GameDataUtils.mapIsUnLock[1]);
-        Assert.Equal(20000000 - 12800000, (int)GameDataUtils.CurrentMoney);
+        Assert.Equal(20000000 - 10000000, (int)GameDataUtils.CurrentMoney);
         Game.Run(0.5f);
         Assert.False(Game.Active(Buttons + "service/lock"));
         Assert.Equal("$50K/one", Game.Text(Buttons + "profit/lv"));

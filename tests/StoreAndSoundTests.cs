@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommonWorkFlow.SoundManager;
 using Hellmade.Sound;
 using UnityEngine;
@@ -38,9 +39,18 @@ public class StoreAndSoundTests
         purchaser.DoIapPurchase(2, answers.Add);
         // Only the tests can build a paid purchase: the store stand-in never answers paid.
         PurchaseEventArgs paid = new PurchaseEventArgs(new Product(new ProductDefinition("cr.gold.600", ProductType.Consumable)));
-        Assert.Equal(PurchaseProcessingResult.Complete, purchaser.ProcessPurchase(paid));
+        // The report's JSON keeps a decimal point on a device that writes a decimal comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(PurchaseProcessingResult.Complete, purchaser.ProcessPurchase(paid));
+            Assert.Contains("Umeng: Pay " + (double)19.99f + " 22 1", Game.Logs);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
         Assert.Equal(new[] { 0, 1 }, answers);
-        Assert.Contains("Umeng: Pay " + (double)19.99f + " 22 1", Game.Logs);
         Assert.Contains(Game.Logs, l => l.StartsWith("AndroidJava Call ") && l.EndsWith(".hh({\"type\":\"purchase\",\"price\":19.99,\"status\":1})"));
         Game.NoExceptions();
     }
