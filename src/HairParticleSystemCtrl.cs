@@ -6,14 +6,14 @@ public class HairParticleSystemCtrl : MonoBehaviour {
     private ParticleSystem effet02;
     public Color c11;
 
-    private float temp;
+    private float brightenValue;
     private float h, s, v;
 
     void Awake()
     {
         effet01 = GetComponent<ParticleSystem>();
         effet02 = transform.Find("hair").GetComponent<ParticleSystem>();
-        temp = 60.0f/255.0f;
+        brightenValue = 60.0f/255.0f;
     }
 
     public void SetUpParticle(Color MainColor)
@@ -28,7 +28,7 @@ public class HairParticleSystemCtrl : MonoBehaviour {
 
         SetColor.colorMax = MainColor;
         Color.RGBToHSV(MainColor,out h, out s, out v);
-        v += temp;
+        v += brightenValue;
         SetColor.colorMin = Color.HSVToRGB(h, s, v);
 
         mainModle01.startColor = SetColor;

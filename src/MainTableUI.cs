@@ -109,9 +109,9 @@ public class MainTableUI : BaseView
             nowExpenence = nowExpenence / 100;
             needExpenence = needExpenence / 100;
         }
-        float ff = (float)nowExpenence / (float)needExpenence;
-        DOTween.To(() => experenceBar.value, x => experenceBar.value = x, ff, 0.5f).SetEase(Ease.InOutBack);
-        if (ff >= 1)
+        float expProgress = (float)nowExpenence / (float)needExpenence;
+        DOTween.To(() => experenceBar.value, x => experenceBar.value = x, expProgress, 0.5f).SetEase(Ease.InOutBack);
+        if (expProgress >= 1)
         {
             LevelUpBtn.gameObject.SetActive(true);
         }

@@ -179,9 +179,9 @@ public class MineBarberCtrl : MonoBehaviour
 	public void FinishCuntGetExpAndGold()
     {
         table = tableId - 1;
-        int num1 = GameDataUtils.BarberLevel[table + _mapId * 4];
-        int num2 = barberLevelCout * table + num1 + _mapId * barberLevelCout * 4;
-        BigInteger barberLevelAdd = GameDataUtils.barberLevelInfoList[num2].value;
+        int barberLevel = GameDataUtils.BarberLevel[table + _mapId * 4];
+        int barberIndex = barberLevelCout * table + barberLevel + _mapId * barberLevelCout * 4;
+        BigInteger barberLevelAdd = GameDataUtils.barberLevelInfoList[barberIndex].value;
 
         int barberstyle =GameDataUtils.hairStyleLevel[table + _mapId * hairStyleLevelCount] + 1;
         BigInteger addHairStyleCoin = barberstyle;

@@ -36,11 +36,11 @@ public class OutLinePanelUI : BaseView
     public void SetLevelPricePanel()
     {
         BigInteger exPanAndGold = 0;
-        for (int tables = 0; tables < 4; tables++)
+        for (int mapId = 0; mapId < 4; mapId++)
         {
-            for (int _mapId = 0; _mapId < 4; _mapId++)
+            for (int tableId = 0; tableId < 4; tableId++)
             {
-                exPanAndGold += FinishCuntGetExpAndGold( _mapId ,  tables);//计算四个桌子，四个地图的收入
+                exPanAndGold += FinishCuntGetExpAndGold( tableId ,  mapId);//计算四个桌子，四个地图的收入
             }
         }
         exPanAndGold *= GameDataUtils.timeD_value;
@@ -63,10 +63,10 @@ public class OutLinePanelUI : BaseView
         table = tableId - 1;
         int _barberLv = GameDataUtils.BarberLevel[tableId + _mapId * 4];
         int barberIndex = barberLevelCout * tableId + _barberLv + _mapId * barberLevelCout * 4;
-        BigInteger guestLv = GameDataUtils.barberLevelInfoList[barberIndex].value;
+        BigInteger barberLevelAdd = GameDataUtils.barberLevelInfoList[barberIndex].value;
         int hairStyleLevel = GameDataUtils.hairStyleLevel[tableId + _mapId * hairStyleLevelCount] + 1;
-        BigInteger customerLevel = GameDataUtils._mapbtnLevelUpInfoList[GameDataUtils.currenMoneyLevelList[_mapId] + _mapId * _listCout].money;
-        addExpAndGold = guestLv * hairStyleLevel + customerLevel;
+        BigInteger addMoney = GameDataUtils._mapbtnLevelUpInfoList[GameDataUtils.currenMoneyLevelList[_mapId] + _mapId * _listCout].money;
+        addExpAndGold = barberLevelAdd * hairStyleLevel + addMoney;
         return addExpAndGold;
     }
 
