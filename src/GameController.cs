@@ -116,7 +116,7 @@ public class GameController : MonoBehaviour
 
     private void OnLocalLoop()
     {
-        mLogicScheduler.OnLoginLoop(mLogicLoopIndex);
+        mLogicScheduler.OnLogicLoop(mLogicLoopIndex);
     }
 
     /// <summary>

@@ -128,7 +128,7 @@ public class MineBarberCtrl : MonoBehaviour
                 currentBarberMoveSpeed = GameDataUtils._mapbtnLevelUpInfoList[GameDataUtils.currenCustomCutHairSpeedLevelList[_mapId]].custemerBarberMoveSpeed;
                 _curBarber.BarberMoveFinish = () => {
                     _curBarber.Cutiing(_customsList[CurSeatIndex], CurSeatIndex, _barBerSeat, () => {
-                        FinishCuntGetExpAndGold();
+                        FinishCutGetExpAndGold();
                         AgainLoopBarberCutAction();
 
                     }, currentCutHairSpeed);
@@ -176,7 +176,7 @@ public class MineBarberCtrl : MonoBehaviour
     /// <summary>
     /// 派发完成理发事件
     /// </summary>
-	public void FinishCuntGetExpAndGold()
+	public void FinishCutGetExpAndGold()
     {
         table = tableId - 1;
         int barberLevel = GameDataUtils.BarberLevel[table + _mapId * 4];

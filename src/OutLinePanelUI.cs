@@ -40,7 +40,7 @@ public class OutLinePanelUI : BaseView
         {
             for (int tableId = 0; tableId < 4; tableId++)
             {
-                exPanAndGold += FinishCuntGetExpAndGold( tableId ,  mapId);//计算四个桌子，四个地图的收入
+                exPanAndGold += FinishCutGetExpAndGold( tableId ,  mapId);//计算四个桌子，四个地图的收入
             }
         }
         exPanAndGold *= GameDataUtils.timeD_value;
@@ -50,7 +50,7 @@ public class OutLinePanelUI : BaseView
     }
 
     //计算收益
-    public BigInteger FinishCuntGetExpAndGold(int tableId , int _mapId)
+    public BigInteger FinishCutGetExpAndGold(int tableId , int _mapId)
     {
         if (!GameDataUtils.mapIsUnLock[_mapId])
         {

@@ -18,7 +18,7 @@ public class SchedulerTests
         scheduler.UnSchedule("gone");
         for (int loop = 0; loop <= 120; loop++)
         {
-            scheduler.OnLoginLoop(loop);
+            scheduler.OnLogicLoop(loop);
         }
         Assert.Equal(new[] { "second", "a", "b" }, ran);
     }
@@ -29,7 +29,7 @@ public class SchedulerTests
         LogicScheduler scheduler = new LogicScheduler();
         List<int> ran = new List<int>();
         int loop = 0;
-        scheduler.OnLoginLoop(10);
+        scheduler.OnLogicLoop(10);
         scheduler.Schedule(() =>
         {
             ran.Add(loop);
@@ -39,7 +39,7 @@ public class SchedulerTests
         scheduler.Schedule(() => ran.Add(-1), 0.5f, "later");
         for (loop = 11; loop <= 50; loop++)
         {
-            scheduler.OnLoginLoop(loop);
+            scheduler.OnLogicLoop(loop);
         }
         // 0.5 s is 30 loops after loop 10; a callback's own entry and its zero delay wait one loop,
         // and an entry it cancels in the same loop does not run.

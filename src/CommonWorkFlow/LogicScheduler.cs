@@ -1,7 +1,7 @@
 /*
  * Runs callbacks after a number of seconds, counted in logic loops (seconds times
  * TimeHelper.GameIndex, at least one loop). A non-empty key replaces the pending entry of the same
- * key; an empty key always adds an entry. OnLoginLoop runs what is due; what a callback schedules
+ * key; an empty key always adds an entry. OnLogicLoop runs what is due; what a callback schedules
  * waits for a later loop.
  */
 using System.Collections.Generic;
@@ -46,7 +46,7 @@ namespace CommonWorkFlow
             }
         }
 
-        public void OnLoginLoop(int loopIndex)
+        public void OnLogicLoop(int loopIndex)
         {
             mCurLoop = loopIndex;
             List<ScheduleItem> dueItems = mItems.FindAll(item => item.dueLoop <= loopIndex);
