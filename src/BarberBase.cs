@@ -218,10 +218,7 @@ public class BarberBase : MonoBehaviour
     /// </summary>
     public void Builderbarber()
     {
-        PeopleSkinClothesColorInfo SkinClothesColorInfo;
-
-        SkinClothesColorInfo = new PeopleSkinClothesColorInfo();
-        SkinClothesColorInfo = GameDataUtils.SkinClothesColorInfoList[tableNum + _mapId * 4];
+        PeopleSkinClothesColorInfo SkinClothesColorInfo = GameDataUtils.SkinClothesColorInfoList[tableNum + _mapId * 4];
 
         string name = (_mapId + 1).ToString() + (tableNum + 1).ToString() + "-1";
         HairStyleImage.sprite = GameController._instance.m_MapRoot.spriteDic[name];

@@ -125,9 +125,7 @@ public class CustomBase : MonoBehaviour
     //给顾客随机配色
     public void ManClientChangeColor()
     {
-        PeopleSkinClothesColorInfo RGBColor;
-        RGBColor = new PeopleSkinClothesColorInfo();
-        RGBColor = GameDataUtils.SkinClothesColorInfoList[UnityEngine.Random.Range(16, 40)];
+        PeopleSkinClothesColorInfo RGBColor = GameDataUtils.SkinClothesColorInfoList[UnityEngine.Random.Range(16, 40)];
 
         LaceImage.gameObject.SetActive(false);
         PantsSkirtImage.gameObject.SetActive(false);
@@ -137,9 +135,7 @@ public class CustomBase : MonoBehaviour
     }
     public void WomanClientChaneColor()
     {
-        PeopleSkinClothesColorInfo RGBColor;
-        RGBColor = new PeopleSkinClothesColorInfo();
-        RGBColor = GameDataUtils.SkinClothesColorInfoList[UnityEngine.Random.Range(40, 64)];
+        PeopleSkinClothesColorInfo RGBColor = GameDataUtils.SkinClothesColorInfoList[UnityEngine.Random.Range(40, 64)];
 
         LaceImage.gameObject.SetActive(true);
         PantsSkirtImage.gameObject.SetActive(true);
@@ -154,9 +150,7 @@ public class CustomBase : MonoBehaviour
 
     public void neutralClientChangeColor()
     {
-        PeopleSkinClothesColorInfo RGBColor;
-        RGBColor = new PeopleSkinClothesColorInfo();
-        RGBColor = GameDataUtils.SkinClothesColorInfoList[UnityEngine.Random.Range(64, 88)];
+        PeopleSkinClothesColorInfo RGBColor = GameDataUtils.SkinClothesColorInfoList[UnityEngine.Random.Range(64, 88)];
         PantsSkirtImage.gameObject.SetActive(true);
 
         LaceImage.gameObject.SetActive(false);

@@ -75,8 +75,7 @@ public class DBManager : MonoBehaviour
         {
             return null;
         }
-        JsonObject jobj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(ta.text);
-        return jobj;
+        return SimpleJson.SimpleJson.DeserializeObject<JsonObject>(ta.text);
     }
 
     public static JsonArray DeserializeObjectJsonArray(string Path)
@@ -87,8 +86,7 @@ public class DBManager : MonoBehaviour
         {
             return null;
         }
-        JsonArray jarr = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(ta.text);
-        return jarr;
+        return SimpleJson.SimpleJson.DeserializeObject<JsonArray>(ta.text);
     }
 
     private JsonArray isOldUser(string keyword)

@@ -72,7 +72,6 @@ public class DeviceUtil
 	
 	public static bool UIResolutionType768()
     {
-        float Width = Screen.currentResolution.width;
         float Height = Screen.currentResolution.height;
         // Reuses the ScreenType class: the two Ipad classes count, and so does Screen_Notscale
         // when the height is at least 768.

@@ -135,7 +135,7 @@ public class GameController : MonoBehaviour
     }
     public void AddEventTrigger(Transform insObject, EventTriggerType eventType, Callback<BaseEventData> myFunction)
     {
-        EventTrigger et = (EventTrigger)insObject.GetComponent <EventTrigger>();
+        EventTrigger et = insObject.GetComponent <EventTrigger>();
         AddEventTrigger(et, eventType, myFunction);
     }
 
@@ -259,7 +259,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void OpenMainTableUI()
     {
-        MainTableUI _main = m_Pm.OpenPanel<MainTableUI>("MainTableUI"
+        m_Pm.OpenPanel<MainTableUI>("MainTableUI"
             , "Prefabs/UI/MainTableUI", OpenPanelType.Open_NotDisable
             , true, null,false);
 
@@ -270,7 +270,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void OpenSettingPannel()
     {
-        SettingPlanelUI _main = m_Pm.OpenPanel<SettingPlanelUI>("SettingPlanelUI"
+        m_Pm.OpenPanel<SettingPlanelUI>("SettingPlanelUI"
             , "Prefabs/UI/SettingPlanelUI", OpenPanelType.Open_NotDisable
             , true, null, false);
     }

@@ -137,15 +137,14 @@ public class GameDataUtils
         {
             level = 1;
         }
-        BigInteger jyc = 1;
         BigInteger nub1 = 1;
         BigInteger nub2 = 1;
         BigInteger nub3 = 1;
         BigInteger next1 = 1;
-        _Bigger = (int)level / 1000;
-        _NBigger = ((int)level - _Bigger * 1000) / 100;
-        _Normal = ((int)level - _Bigger * 1000 - _NBigger * 100) / 10;
-        _Small = (int)level - _Bigger * 1000 - _NBigger * 100 - _Normal * 10;
+        _Bigger = level / 1000;
+        _NBigger = (level - _Bigger * 1000) / 100;
+        _Normal = (level - _Bigger * 1000 - _NBigger * 100) / 10;
+        _Small = level - _Bigger * 1000 - _NBigger * 100 - _Normal * 10;
         BigInteger valueD = 1;
         int count = 0;
         if (_Bigger > 0)
@@ -221,16 +220,14 @@ public class GameDataUtils
     {
         // Truncating integer division by 1000, e.g. 5000 and 3 give 15; the _W and _WW variants
         // divide by 10^6 and 10^9 instead.
-        BigInteger integer = _integer0 * _integer1 / intshift;
-        return integer;
+        return _integer0 * _integer1 / intshift;
     }
     /// <summary>
     /// 两组数据相乘之后 加百倍 然后  控制倍数
     /// </summary>
     public static BigInteger MultiplyBigInteger_W(BigInteger _integer0, BigInteger _integer1)
     {
-        BigInteger integer = _integer0 * _integer1 / intshift_W;
-        return integer;
+        return _integer0 * _integer1 / intshift_W;
     }
 	//控制倍数
     static BigInteger TPow = new BigInteger(1000000);
@@ -239,8 +236,7 @@ public class GameDataUtils
     static BigInteger intshift_WW = new BigInteger(1000000000);
     public static BigInteger MultiplyBigInteger_WW(BigInteger _integer0, BigInteger _integer1)
     {
-        BigInteger integer = _integer0 * _integer1 / intshift_WW;
-        return integer;
+        return _integer0 * _integer1 / intshift_WW;
     }
     /// <summary>
     /// 得到当前的 BigInteger 所属的数组中的索引
@@ -258,8 +254,7 @@ public class GameDataUtils
     public static BigInteger GetBigIntegerInString(string strInt)
     {
         // BigInteger.Parse throws on null or on text that is not an integer.
-        var bigInteger = BigInteger.Parse(strInt);
-        return bigInteger;
+        return BigInteger.Parse(strInt);
     }
 
     /// <summary>
@@ -287,7 +282,7 @@ public class GameDataUtils
         }
         str = bigNum.ToString();
         int temp = str.Length % 3;
-        int index = (int)(str.Length - temp) / 3;
+        int index = (str.Length - temp) / 3;
         // temp is the digit count of the leading partial group; the substring keeps the leading
         // group plus three more digits, which become the decimals once the point is inserted.
         if (str.Length > 6)

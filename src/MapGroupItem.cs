@@ -136,7 +136,7 @@ public class MapGroupItem : MonoBehaviour
             UnLockBtn = transform.Find("LockMap/Button").GetComponent<Button>();
             lockMapImg = UnLockBtn.transform.Find("Image").GetComponent<Image>();
             unLockText = UnLockBtn.transform.Find("levelUnLock").GetComponent<Text>();
-            UnLockBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(ClickUnlockMap));
+            UnLockBtn.onClick.AddListener(ClickUnlockMap);
         }
         _CustomOrderInforQueue = new Queue<CustomOrderInfor>();
 
@@ -448,10 +448,7 @@ public class MapGroupItem : MonoBehaviour
                 }
                 else
                 {
-                    string sLevel;
-                    BarberLevelUnlockInfo l = GameDataUtils.barberLevelUnLockInfoList[i + _mapId*4];
-                    sLevel = l.UnLockLevelNum.ToString();
-                    UnlockLevel(i, sLevel);
+                    UnlockLevel(i, GameDataUtils.barberLevelUnLockInfoList[i + _mapId*4].UnLockLevelNum.ToString());
                 }
             }
         }

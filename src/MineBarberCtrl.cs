@@ -218,7 +218,6 @@ public class MineBarberCtrl : MonoBehaviour
     /// </summary>
     public void UnLockTable()
     {
-        int table = tableId - 1;
         if (UnlockReady())
         {
             _curBarber.BarberBodyImageIsOpen(true);

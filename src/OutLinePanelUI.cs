@@ -17,7 +17,6 @@ public class OutLinePanelUI : BaseView
 
     private BigInteger AddPriceNum;
     private int barberLevelCout = 20;
-    int table;
     int hairStyleLevelCount = 4;
     private int _listCout = 21;
     BigInteger addExpAndGold;
@@ -60,7 +59,6 @@ public class OutLinePanelUI : BaseView
         {
             return 0;
         }
-        table = tableId - 1;
         int _barberLv = GameDataUtils.BarberLevel[tableId + _mapId * 4];
         int barberIndex = barberLevelCout * tableId + _barberLv + _mapId * barberLevelCout * 4;
         BigInteger barberLevelAdd = GameDataUtils.barberLevelInfoList[barberIndex].value;

@@ -30,8 +30,7 @@ public class PriceGiftPanelUI : BaseView
 
     public void SetLevelPricePanel()
     {
-        BigInteger giftMoney = GameDataUtils.levelCost[GameDataUtils.LevelNum].GiftMoney;
-        AddPriceNum = giftMoney;
+        AddPriceNum = GameDataUtils.levelCost[GameDataUtils.LevelNum].GiftMoney;
         GameController._instance.GatherNumAnimation(AddPriceNum, PriceNumText);     
     }
 

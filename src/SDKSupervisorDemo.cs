@@ -372,8 +372,7 @@ public class SDKSupervisorDemo : SDKSupervisor
 
     public int CaculateUnluck()
     {
-        int code = 0;
-        return code;
+        return 0;
     }
 
     public void RemoveADS()

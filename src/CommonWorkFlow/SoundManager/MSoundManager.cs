@@ -114,7 +114,7 @@ namespace CommonWorkFlow.SoundManager
         
         public static bool isAllVolumeOn()
         {
-            return PlayerPrefs.GetFloat("GlobalVolume", 1) == 1 ? true : false;
+            return PlayerPrefs.GetFloat("GlobalVolume", 1) == 1;
         }
     }
 }
