@@ -434,7 +434,7 @@ public class DBManager : MonoBehaviour
 
             GameDataUtils.LevelNum = userDatas.GetInt("LevelNum");
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < GameDataUtils.MapNum; i++)
             {
                 JsonObject levelInfoData = userDatas.GetJsonObject("levelInfoData"+i);
                 GameDataUtils.currenGuestLevelList.Add(levelInfoData.GetInt("currenGuestLevel"));
@@ -465,14 +465,14 @@ public class DBManager : MonoBehaviour
 
             GameDataUtils.LevelNum = 1;
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < GameDataUtils.MapNum; i++)
             {
                 GameDataUtils.currenGuestLevelList.Add(0);
                 GameDataUtils.currenCustomCutHairSpeedLevelList.Add(0);
                 GameDataUtils.currenMoneyLevelList.Add(0);
             }
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < GameDataUtils.TableNum; i++)
             {
                 GameDataUtils.tableIsUnLock.Add(false);
 
@@ -501,7 +501,7 @@ public class DBManager : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < GameDataUtils.TableNum; i++)
             {
                 GameDataUtils.seatLevel.Add(0);
 
@@ -695,7 +695,7 @@ public class DBManager : MonoBehaviour
 
         userData.Add("LevelNum", GameDataUtils.LevelNum);
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameDataUtils.MapNum; i++)
         {
             JsonObject levelInfoData = new JsonObject();
             levelInfoData.Add("currenGuestLevel", GameDataUtils.currenGuestLevelList[i]);
@@ -706,12 +706,12 @@ public class DBManager : MonoBehaviour
         JsonObject tableIsUnLock = new JsonObject();
         JsonObject mapIsUnLock = new JsonObject();
 
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < GameDataUtils.TableNum; i++)
         {
             tableIsUnLock.Add("tableIsUnLock"+i, GameDataUtils.tableIsUnLock[i]);
         }
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameDataUtils.MapNum; i++)
         {
             mapIsUnLock.Add("mapIsUnLock"+i, GameDataUtils.mapIsUnLock[i]);
         }
@@ -726,7 +726,7 @@ public class DBManager : MonoBehaviour
     {
         JsonArray DeskDatas = new JsonArray();
 
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < GameDataUtils.TableNum; i++)
         {
             JsonObject userData = new JsonObject();
             userData.Add("seatLevel", GameDataUtils.seatLevel[i]);

@@ -343,7 +343,7 @@ public class GameController : MonoBehaviour
     bool isTwomine=false;
     private void LateUpdate()
     {
-        if (Time.frameCount % 60 == 0)
+        if (Time.frameCount % TimeHelper.GameIndex == 0)
         {
             currentTime++;
             if (currentTime.Equals(120))

@@ -37,7 +37,7 @@ public class MapRoot : MonoBehaviour
         MapGroupItemList = new List<MapGroupItem>();
         LevelUpBtnList = new List<List<Button>>();
         _mScheduler = GameController._instance.mLogicScheduler;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameDataUtils.MapNum; i++)
         {
 
             MapGroupItem t = transform.Find("MapRroup/CyttingMapsScrollGroup/Viewport/Content/MapGroupItem" + i).GetComponent<MapGroupItem>();

@@ -35,7 +35,7 @@ public class OutLinePanelUI : BaseView
     public void SetLevelPricePanel()
     {
         BigInteger exPanAndGold = 0;
-        for (int mapId = 0; mapId < 4; mapId++)
+        for (int mapId = 0; mapId < GameDataUtils.MapNum; mapId++)
         {
             for (int tableId = 0; tableId < 4; tableId++)
             {
