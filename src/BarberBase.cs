@@ -165,7 +165,7 @@ public class BarberBase : MonoBehaviour
     public void ControlUnlockSeatIcon(int mapId)
     {
         int seatNum = GameDataUtils.seatLevel[tableNum + mapId * 4];
-        IsLockSeat();
+        LockSeat();
         for (int i = 0; i < seatNum + 1; i++)
         {
             seatLockIconList[i].sprite = sitSprite;
@@ -181,7 +181,7 @@ public class BarberBase : MonoBehaviour
     /// <summary>
     /// 锁住当前理发师桌子的全部座位
     /// </summary>
-    public void IsLockSeat()
+    public void LockSeat()
     {
         for (int i = 0; i < 4; i++)
         {

@@ -631,7 +631,7 @@ public class DBManager : MonoBehaviour
         for (int i = 0; i < jarr.Count; i++)
         {
             JsonObject unitint = jarr[i] as JsonObject;
-            GameDataUtils.companyUnitLst.Add(unitint.GetString("company"));
+            GameDataUtils.unitLst.Add(unitint.GetString("company"));
         }
     }
 

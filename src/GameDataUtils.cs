@@ -3,7 +3,7 @@
  * display. BigIntegerPowMutil builds a level cost from per-digit factors in m_ProductionMathfNew.
  * The Multiply helpers rescale a product of two values by dividing it by a power of ten.
  * getUnitOnePointString and getUnitSpaceString turn large values into short text with a suffix
- * from companyUnitLst, so that list and _languageInfor must be filled before any formatting or
+ * from unitLst, so that list and _languageInfor must be filled before any formatting or
  * lookup. Several helpers write to static scratch fields (the digit fields, str, tmpStr), which
  * keep whatever the last call left in them.
  */
@@ -17,7 +17,7 @@ public class GameDataUtils
     /// Unit suffixes indexed by how many groups of three digits were stripped; both formatters
     /// return the bare digits when the computed index reaches Count.
     /// </summary>
-    public static List<string> companyUnitLst = new List<string>();
+    public static List<string> unitLst = new List<string>();
     public static List<ProductionMathfNew> m_ProductionMathfNew = new List<ProductionMathfNew>();
     public static string CurrentLanguage = "EN";
     public static System.Numerics.BigInteger m_CurrentOfflineMony = 0;
@@ -263,7 +263,7 @@ public class GameDataUtils
     public static string getUnitOnePointString(BigInteger bigNum)
     {
         // Shows the value divided by 1000^(k+1), with up to three truncated decimals and suffix
-        // companyUnitLst[k]. For example 1234567 has 7 digits, temp 1 and index 2; it keeps
+        // unitLst[k]. For example 1234567 has 7 digits, temp 1 and index 2; it keeps
         // "1234", which becomes "1.234" with k = 1. Values of up to three digits keep all their
         // digits and get suffix index 0.
         int keepNumCount = 3;
@@ -358,12 +358,12 @@ public class GameDataUtils
         }
         index += unitOffset;
         // Past the last suffix the digits are returned without any unit.
-        if (index >= companyUnitLst.Count)
+        if (index >= unitLst.Count)
         {
             Debug.LogWarning(">>>>>>>>>>>>>>>out range max unit!!!!!!!!!!!!");
             return str;
         }
-        return str + companyUnitLst[index];
+        return str + unitLst[index];
 
     }
     /// <summary>
@@ -417,9 +417,9 @@ public class GameDataUtils
         int unitCount = Mathf.CeilToInt(tmpStr.Length / 3f);
         // needUnitNum is how many three-digit groups stay visible. For 1234567890123 with
         // needUnitNum 2, the value after division has 10 digits and four groups, so two groups are
-        // dropped and the result is "1,234" plus companyUnitLst[2].
+        // dropped and the result is "1,234" plus unitLst[2].
         int StepUnitCount = unitCount - needUnitNum;
-        if (StepUnitCount < companyUnitLst.Count && StepUnitCount > 0)
+        if (StepUnitCount < unitLst.Count && StepUnitCount > 0)
         {
             tmpStr = tmpStr.Substring(0, tmpStr.Length - StepUnitCount * 3);
             for (int i = 0; i < needUnitNum - 1; i++)
@@ -428,7 +428,7 @@ public class GameDataUtils
                 // in the offset.
                 tmpStr = tmpStr.Insert(tmpStr.Length - (3 * (i + 1) + i), ",");
             }
-            return tmpStr + companyUnitLst[StepUnitCount];
+            return tmpStr + unitLst[StepUnitCount];
 
         }
         // When no suffix applies (too few groups, or an index past the list end), every group is

@@ -57,7 +57,7 @@ public class MapGroupItem : MonoBehaviour
 
     private int clickCount;
 
-    private bool[] isCanGreyBtn = new bool[3];
+    private bool[] isCanUpgrade = new bool[3];
 
 
     public void initMapId()
@@ -237,7 +237,7 @@ public class MapGroupItem : MonoBehaviour
     public void OpenBarLevelPanel(int tableid, int MapId)
     {
 
-        if (isCanUnlock(tableid, MapId))
+        if (isUnLocked(tableid, MapId))
         {
             GameController._instance.OpenUgradePanel(tableid, MapId);
         }
@@ -317,8 +317,8 @@ public class MapGroupItem : MonoBehaviour
         LevelUpBtnList[table].interactable = false;
     }
 
-    //判断是否可以解锁
-    public bool isCanUnlock(int table, int MapId)
+    //判断是否已经解锁
+    public bool isUnLocked(int table, int MapId)
     {
         return GameDataUtils.tableIsUnLock[table+MapId*4];
     }
@@ -376,7 +376,7 @@ public class MapGroupItem : MonoBehaviour
                 int seatIndex = seatNum * i + seatLevel + _mapId * seatNum * 4;
                 BigInteger seatCost = GameDataUtils.seatLevelInfoList[seatIndex].lvUpCost;
                 //每张桌子重新判断
-                isCanGreyBtn[0] = isCanGreyBtn[1] = isCanGreyBtn[2] = false;
+                isCanUpgrade[0] = isCanUpgrade[1] = isCanUpgrade[2] = false;
                 //三个等级中有一个钱足够
                 if (GameDataUtils.CurrentMoney >= barLevelCost
                     || GameDataUtils.CurrentMoney >= seatCost
@@ -387,33 +387,33 @@ public class MapGroupItem : MonoBehaviour
                     if (GameDataUtils.CurrentMoney >= barLevelCost && barLevel < barberLevelCout-1)
                     {
                         LevelUpCanUpgrad(i);
-                        isCanGreyBtn[0] = true;
+                        isCanUpgrade[0] = true;
                     }
                     else if (barLevel >= barberLevelCout-1)
                     {
-                        isCanGreyBtn[0] = false;
+                        isCanUpgrade[0] = false;
                     }
                     //发型等级
                     if (GameDataUtils.CurrentMoney >= HairStyleCost && HairStyleLevel < hairStyleLevelCount-1)
                     {
-                        isCanGreyBtn[1] = true;
+                        isCanUpgrade[1] = true;
                         LevelUpCanUpgrad(i);
                     }
                     else if (HairStyleLevel >= hairStyleLevelCount-1)
                     {
-                        isCanGreyBtn[1] = false;
+                        isCanUpgrade[1] = false;
                     }
                     //座椅
                     if (GameDataUtils.CurrentMoney >= seatCost && seatLevel < seatNum-1)
                     {
-                        isCanGreyBtn[2] = true;
+                        isCanUpgrade[2] = true;
                         LevelUpCanUpgrad(i);
                     }
                     else if(seatLevel >= seatNum-1)
                     {
-                        isCanGreyBtn[2] = false;
+                        isCanUpgrade[2] = false;
                     }
-                    if (!isCanGreyBtn[0] && !isCanGreyBtn[1] && !isCanGreyBtn[2])
+                    if (!isCanUpgrade[0] && !isCanUpgrade[1] && !isCanUpgrade[2])
                     {
                         //按钮设置为灰色
                         LevelUpCanUpgradTurnGrey(i);

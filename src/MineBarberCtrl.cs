@@ -226,7 +226,7 @@ public class MineBarberCtrl : MonoBehaviour
         }
         else
         {
-            _curBarber.IsLockSeat();
+            _curBarber.LockSeat();
             _curBarber.BarberBodyImageIsOpen(false);
             _mScheduler.Schedule(UnLockTable, 0.25f, "UnLockTable" + strTableID+_mapId);
         }

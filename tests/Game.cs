@@ -55,7 +55,7 @@ public static class Game
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         EngineHost.Reset();
         // A new process starts with empty static lists.
-        GameDataUtils.companyUnitLst.Clear();
+        GameDataUtils.unitLst.Clear();
         GameDataUtils.statisticsDatas.Clear();
         Exceptions.Clear();
         Logs.Clear();

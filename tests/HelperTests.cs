@@ -14,7 +14,7 @@ public class HelperTests
     public void MoneyTextShortensWithTheUnitOfItsSize()
     {
         Game.NewGame();
-        string last = GameDataUtils.companyUnitLst[GameDataUtils.companyUnitLst.Count - 1];
+        string last = GameDataUtils.unitLst[GameDataUtils.unitLst.Count - 1];
         Assert.Equal("0", GameDataUtils.getUnitOnePointString(0));
         Assert.Equal("1.234K", GameDataUtils.getUnitOnePointString(1234));
         Assert.Equal("120K", GameDataUtils.getUnitOnePointString(120000));
