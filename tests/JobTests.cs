@@ -1,4 +1,4 @@
-// Jobs 2 to 12 of DESIGN.md played through the game's own objects (job 1 is StartTests).
+// The game played through its own objects, as a player plays it.
 using System;
 using System.Numerics;
 using CommonWorkFlow.UIBase;

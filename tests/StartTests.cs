@@ -1,4 +1,4 @@
-// Job 1: the loading scene counts to 100 %, the SDK object loads the data and the shop opens.
+// The start: the loading scene counts to 100 %, the SDK object loads the data and the shop opens.
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
